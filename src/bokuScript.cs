@@ -68,6 +68,7 @@ public class bokuScript : MonoBehaviour
     {
         act = GameObject.FindWithTag("player").GetComponent<publicAction>();
         StartCoroutine(keepMovement());
+        if (auto) StartCoroutine(autoSetup());
     }
 
     void Update()

@@ -22,6 +22,13 @@ public class enemyClass : MonoBehaviour
     void Update()
     {
     }
+    /// <summary>
+    /// Each frame that the monster's blast touches the enemy costs it one point of life.
+    /// </summary>
+    void OnParticleCollision(GameObject other)
+    {
+        life -= 1;
+    }
     protected void lifeMeterSetup()
     {
         RectTransform lifeMeter_ = Instantiate(lifeMeterPrefab).GetComponent<RectTransform>();

@@ -97,4 +97,105 @@ public class jobTests : gameTest
         frameLoop.step();
         Assert.Equal(look.y, (eye.rotation * new Vector3(1, 0, 0)).y, 5);
     }
+
+    static GameObject spawn(string enemy) => Object.Instantiate(Resources.Load<GameObject>("Prefabs/enemy/" + enemy));
+
+    static void facing(Vector3 target, Transform emitter)
+    {
+        Vector3 forward = emitter.rotation * Vector3.forward, toTarget = target - emitter.position;
+        Assert.Equal(0, forward.x * toTarget.y - forward.y * toTarget.x, 2);
+        Assert.True(forward.x * toTarget.x + forward.y * toTarget.y > 0);
+    }
+
+    [Fact]
+    public void chargeAndFire()
+    {
+        bokuScript boku = main(0);
+        Vector3 aim = new Vector3(4, 3, 0);
+        press(aim, 1.2f);
+        Assert.Equal(180, boku.circle[0].transform.localEulerAngles.z, 2);
+        frameLoop.run(0.1f);
+        Assert.Equal((1500, 0.3f), (boku.attack.maxParticles, boku.attack.gravityModifier), (a, b) => a.Item1 == b.Item1 && System.Math.Abs(a.Item2 - b.Item2) < 1e-4);
+        facing(aim, boku.attack.transform);
+        Assert.True(boku.attack.particleCount > 0);
+
+        press(new Vector3(4, -2, 0), 0.5f);
+        frameLoop.run(2.5f);
+        Assert.Equal(1500, boku.attack.maxParticles);
+        facing(aim, boku.attack.transform);
+        Assert.Equal(0, boku.circle[0].transform.localEulerAngles.z, 2);
+
+        press(aim, 0);
+        frameLoop.run(0.1f);
+        Assert.Equal((300, 1.5f), (boku.attack.maxParticles, boku.attack.gravityModifier));
+    }
+
+    [Fact]
+    public void blastKillsEnemiesAndShootsDownMissiles()
+    {
+        bokuScript boku = main(0);
+        press(new Vector3(6, 1.5f, 0), 1.2f);
+        frameLoop.run(0.5f);
+        GameObject missile = spawn("missile");
+        missile.transform.position = new Vector3(0, 1.5f, 0);
+        frameLoop.run(0.3f);
+        Assert.Equal("smoke", missile.GetComponent<SpriteRenderer>().sprite.name);
+        frameLoop.run(1);
+        Assert.True(missile == null);
+        Assert.Equal(500, boku.life);
+
+        GameObject fighter = spawn("fighter");
+        frameLoop.run(2);
+        press(fighter.transform.position, 1.2f);
+        frameLoop.run(4);
+        Assert.Equal("dead", fighter.tag);
+        Assert.True(fighter.transform.position.y < -2.2f);
+        Assert.Equal(1, boku.human);
+
+        GameObject tank = spawn("tank");
+        frameLoop.run(3);
+        press(tank.transform.position, 1.2f);
+        frameLoop.run(3);
+        Assert.Equal("dead", tank.tag);
+        Assert.Equal(20, tank.transform.eulerAngles.z, 2);
+        Assert.InRange(boku.human, 2, 3);
+    }
+
+    [Fact]
+    public void missilesBombsAndRammingFightersHurtTheMonster()
+    {
+        bokuScript boku = main(0);
+        spawn("missile").transform.position = new Vector3(5, 0, 0);
+        frameLoop.run(1);
+        Assert.Equal(499, boku.life);
+        spawn("bomb");
+        frameLoop.run(3.1f);
+        Assert.Equal(474, boku.life);
+
+        UnityEngine.Random.InitState(10);
+        GameObject fighter = spawn("fighter");
+        float before = boku.life;
+        while (fighter != null)
+        {
+            before = boku.life;
+            frameLoop.step();
+        }
+        Assert.Equal(50, before - boku.life);
+    }
+
+    [Fact]
+    public void demoModeFiresAtTheEyesTargetWithoutInput()
+    {
+        program.start(true);
+        bokuScript boku = main(0);
+        GameObject tank = spawn("tank");
+        eyeScript eye = find<eyeScript>("eyeball13");
+        for (int frame = 0; frame < 180 && boku.attack.particleCount == 0; frame++) frameLoop.step();
+        Assert.Same(tank, eye.target);
+        facing(tank.transform.position + new Vector3(0, 4, 0), boku.attack.transform);
+        Assert.Equal(1500, boku.attack.maxParticles);
+        Assert.Equal(0, find<CanvasGroup>("lifeMeter").alpha);
+        Vector3 look = eye.transform.rotation * new Vector3(1, 0, 0), toTank = tank.transform.position - eye.transform.position;
+        Assert.Equal(0, look.x * toTank.y - look.y * toTank.x, 2);
+    }
 }
