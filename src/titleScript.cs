@@ -56,7 +56,7 @@ public class titleScript : MonoBehaviour
         else
         {
             NCMB.NCMBObject ObjClass = new NCMB.NCMBObject("Score");
-            ObjClass.ObjectId = "YOUR_SCORE_OBJECT_ID";
+            ObjClass.ObjectId = "4xggpc7VKHOYbRE5";
             // The callback sets the text when the fetch completes; any error shows the offline
             // label.
             ObjClass.FetchAsync((NCMB.NCMBException e) =>

@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 /// <summary>
@@ -197,5 +198,160 @@ public class jobTests : gameTest
         Assert.Equal(0, find<CanvasGroup>("lifeMeter").alpha);
         Vector3 look = eye.transform.rotation * new Vector3(1, 0, 0), toTank = tank.transform.position - eye.transform.position;
         Assert.Equal(0, look.x * toTank.y - look.y * toTank.x, 2);
+    }
+
+    static string text(string name) => find<Text>(name).text;
+
+    static float y(string name) => GameObject.Find(name).transform.position.y;
+
+    static void openTitle()
+    {
+        SceneManager.LoadScene("Title");
+        frameLoop.step();
+    }
+
+    /// <summary>
+    /// Kills the monster, lets the continue offer run out and the end panel come up.
+    /// </summary>
+    static void endRun(bokuScript boku)
+    {
+        boku.life = 0;
+        frameLoop.run(16.2f);
+    }
+
+    [Fact]
+    public void titleFadesInWithTheWorldTotalOrOffline()
+    {
+        Assert.Equal(1, frameLoop.liveObjects.Last().GetComponent<CanvasGroup>().alpha);
+        Assert.Equal("みんな　で　0人　ほろぼした", text("worldScore"));
+        Assert.Equal((-210, -1000), (y("start"), y("special")));
+        program.command("click special");
+        frameLoop.run(3.1f);
+        Assert.Null(GameObject.Find("boku"));
+        Assert.Null(frameLoop.liveObjects.Last().GetComponent<CanvasGroup>());
+
+        program.command("offline");
+        openTitle();
+        Assert.Equal("おふらいん", text("worldScore"));
+    }
+
+    [Fact]
+    public void specialStartNeedsAFinishedAd()
+    {
+        PlayerPrefs.SetInt("ONCE", 1);
+        openTitle();
+        Assert.Equal(-210, y("special"));
+        program.command("offline");
+        program.command("click special");
+        frameLoop.run(3.1f);
+        Assert.Equal(("おふらいん", 320f), (text("worldScore"), y("worldScore")));
+        Assert.Null(GameObject.Find("boku"));
+
+        program.command("online");
+        program.command("click special");
+        frameLoop.run(3.1f);
+        Assert.Equal(1, PlayerPrefs.GetInt("REPLAY", -1));
+        Assert.NotNull(GameObject.Find("boku"));
+    }
+
+    [Fact]
+    public void deathOffersAContinueOnceWhileTheCountdownRuns()
+    {
+        bokuScript boku = main(0);
+        boku.life = 0;
+        frameLoop.run(6);
+        Assert.Equal(-60, y("continue"));
+        program.command("offline");
+        program.command("click continue");
+        frameLoop.run(0.5f);
+        Assert.Equal("おふらいん", text("worldScore"));
+        program.command("online");
+        program.command("click continue");
+        frameLoop.run(4.1f);
+        Assert.Equal((true, 500f), (boku.alive, boku.life));
+        Assert.Equal(1, count("tokaiBuilding"));
+        Assert.Equal(0, PlayerPrefs.GetInt("ONCE", 0));
+
+        boku.life = 0;
+        frameLoop.run(0.1f);
+        Assert.Equal(1, PlayerPrefs.GetInt("ONCE", 0));
+
+        boku = main(0);
+        boku.life = 0;
+        frameLoop.run(10.1f);
+        program.command("click continue");
+        frameLoop.run(5);
+        Assert.False(boku.alive);
+    }
+
+    [Fact]
+    public void endOfRunAddsItsPeopleToTheWorldTotal()
+    {
+        bokuScript boku = main(0);
+        boku.human = 7;
+        endRun(boku);
+        Assert.Equal(("みんな　で　7人　ほろぼした", 300f, 0f), (text("worldScore"), y("worldScore"), y("endGroup")));
+        Assert.Equal(1, PlayerPrefs.GetInt("ONCE", 0));
+        program.command("click title");
+        frameLoop.run(3.1f);
+        Assert.Equal("みんな　で　7人　ほろぼした", text("worldScore"));
+        Assert.Equal(-210, y("special"));
+
+        program.command("offline");
+        boku = main(0);
+        boku.human = 5;
+        endRun(boku);
+        Assert.Equal("おふらいん", text("worldScore"));
+        program.command("online");
+        openTitle();
+        Assert.Equal("みんな　で　7人　ほろぼした", text("worldScore"));
+    }
+
+    [Fact]
+    public void resultScreenReplaysOrReturnsToTitle()
+    {
+        endRun(main(1));
+        program.command("click replay");
+        frameLoop.run(3.1f);
+        Assert.Equal(0, PlayerPrefs.GetInt("REPLAY", -1));
+
+        endRun(find<bokuScript>("boku"));
+        program.command("offline");
+        program.command("click specialReplay");
+        frameLoop.run(3.1f);
+        Assert.Equal("おふらいん", text("worldScore"));
+        program.command("online");
+        program.command("click specialReplay");
+        frameLoop.run(3.1f);
+        Assert.Equal(1, PlayerPrefs.GetInt("REPLAY", -1));
+        Assert.Equal(0, find<bokuScript>("boku").life - 500);
+
+        endRun(find<bokuScript>("boku"));
+        program.command("click title");
+        frameLoop.run(3.1f);
+        Assert.NotNull(GameObject.Find("start"));
+    }
+
+    [Fact]
+    public void shareHandsTheCountLinksAndTotalToTheShareSheet()
+    {
+        bokuScript boku = main(0);
+        boku.human = 3;
+        endRun(boku);
+        System.IO.TextWriter console = System.Console.Out;
+        System.IO.StringWriter output = new System.IO.StringWriter();
+        System.Console.SetOut(output);
+        program.command("click tweet");
+        frameLoop.step();
+        program.command("offline");
+        program.command("click tweet");
+        frameLoop.step();
+        System.Console.SetOut(console);
+        string screenshot = Path.Combine(data, "screenShot.png");
+        Assert.Equal("[share] 3人　ほろぼした　#ひとほろぼし\n【あいほん】http://download.example/iphone\n【あんどろ】http://download.example/android\nみんな　で　3人　ほろぼした\n"
+            + "[share] " + screenshot + " (69 bytes)\n"
+            + "[share] 3人　ほろぼした　#ひとほろぼし\n【あいほん】http://download.example/app\n【あんどろ】http://download.example/app\nみんな　で　3人　ほろぼした\n"
+            + "[share] " + screenshot + " (69 bytes)\n", output.ToString());
+        Assert.False(File.Exists(screenshot));
     }
 }
