@@ -9,7 +9,7 @@ using UnityEngine.SceneManagement;
 /// The start, standing in for the engine's player: opens the Title scene, then takes the player's
 /// input as typed commands, one a line, until the input ends.
 /// </summary>
-public static class program
+public static class hostProgram
 {
     /// <summary>
     /// Each button's on-click handler, as the scenes' buttons would call it.
@@ -37,8 +37,8 @@ public static class program
     /// </summary>
     public static void start(bool auto)
     {
-        scenes.auto = auto;
-        scenes.register();
+        gameScenes.auto = auto;
+        gameScenes.register();
         SceneManager.LoadScene("Title");
         frameLoop.step();
     }

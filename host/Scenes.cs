@@ -6,7 +6,7 @@ using UnityEngine.SceneManagement;
 /// Stand-in for the engine's scene and prefab files: builds the Title and Main scenes and the
 /// prefabs, wired as the scripts' fields and lookups need. The art is blank placeholder sprites.
 /// </summary>
-public static class scenes
+public static class gameScenes
 {
     /// <summary>
     /// The auto box of the Main scene's monster.

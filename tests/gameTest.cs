@@ -20,7 +20,7 @@ public abstract class gameTest : IDisposable
         frameLoop.reset();
         UnityEngine.Random.InitState(1);
         Application.persistentDataPath = data;
-        program.start(false);
+        hostProgram.start(false);
     }
 
     public void Dispose() => Directory.Delete(data, true);
@@ -42,8 +42,8 @@ public abstract class gameTest : IDisposable
 
     protected static void press(Vector3 world, float seconds)
     {
-        program.command(FormattableString.Invariant($"press {world.x * 72 + 640} {world.y * 72 + 360}"));
+        hostProgram.command(FormattableString.Invariant($"press {world.x * 72 + 640} {world.y * 72 + 360}"));
         frameLoop.run(seconds);
-        program.command("release");
+        hostProgram.command("release");
     }
 }

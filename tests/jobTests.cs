@@ -15,7 +15,7 @@ public class jobTests : gameTest
     public void startFadesToWhiteAndOpensMainWithReplay0()
     {
         PlayerPrefs.SetInt("REPLAY", 1);
-        program.command("click start");
+        hostProgram.command("click start");
         frameLoop.run(2.9f);
         Assert.True(frameLoop.liveObjects.Last().GetComponent<CanvasGroup>().alpha > 0.9f);
         Assert.Null(GameObject.Find("boku"));
@@ -77,8 +77,8 @@ public class jobTests : gameTest
     public void rightClickSavesNumberedScreenshots()
     {
         main(0);
-        program.command("rclick");
-        program.command("rclick");
+        hostProgram.command("rclick");
+        hostProgram.command("rclick");
         Assert.True(File.Exists(Path.Combine(data, "cap0")) && File.Exists(Path.Combine(data, "cap1")));
     }
 
@@ -86,7 +86,7 @@ public class jobTests : gameTest
     public void eyeTurnsToThePointerAndFreezesAtDeath()
     {
         bokuScript boku = main(0);
-        program.command("move 1000 600");
+        hostProgram.command("move 1000 600");
         frameLoop.step();
         Transform eye = GameObject.Find("eyeball13").transform;
         Vector3 look = eye.rotation * new Vector3(1, 0, 0), toPointer = new Vector3(5, 3.333f, 0) - eye.position;
@@ -94,7 +94,7 @@ public class jobTests : gameTest
         Assert.True(look.x > 0);
         boku.life = 0;
         frameLoop.step();
-        program.command("move 100 100");
+        hostProgram.command("move 100 100");
         frameLoop.step();
         Assert.Equal(look.y, (eye.rotation * new Vector3(1, 0, 0)).y, 5);
     }
@@ -187,7 +187,7 @@ public class jobTests : gameTest
     [Fact]
     public void demoModeFiresAtTheEyesTargetWithoutInput()
     {
-        program.start(true);
+        hostProgram.start(true);
         bokuScript boku = main(0);
         GameObject tank = spawn("tank");
         eyeScript eye = find<eyeScript>("eyeball13");
@@ -225,12 +225,12 @@ public class jobTests : gameTest
         Assert.Equal(1, frameLoop.liveObjects.Last().GetComponent<CanvasGroup>().alpha);
         Assert.Equal("みんな　で　0人　ほろぼした", text("worldScore"));
         Assert.Equal((-210, -1000), (y("start"), y("special")));
-        program.command("click special");
+        hostProgram.command("click special");
         frameLoop.run(3.1f);
         Assert.Null(GameObject.Find("boku"));
         Assert.Null(frameLoop.liveObjects.Last().GetComponent<CanvasGroup>());
 
-        program.command("offline");
+        hostProgram.command("offline");
         openTitle();
         Assert.Equal("おふらいん", text("worldScore"));
     }
@@ -241,14 +241,14 @@ public class jobTests : gameTest
         PlayerPrefs.SetInt("ONCE", 1);
         openTitle();
         Assert.Equal(-210, y("special"));
-        program.command("offline");
-        program.command("click special");
+        hostProgram.command("offline");
+        hostProgram.command("click special");
         frameLoop.run(3.1f);
         Assert.Equal(("おふらいん", 320f), (text("worldScore"), y("worldScore")));
         Assert.Null(GameObject.Find("boku"));
 
-        program.command("online");
-        program.command("click special");
+        hostProgram.command("online");
+        hostProgram.command("click special");
         frameLoop.run(3.1f);
         Assert.Equal(1, PlayerPrefs.GetInt("REPLAY", -1));
         Assert.NotNull(GameObject.Find("boku"));
@@ -261,12 +261,12 @@ public class jobTests : gameTest
         boku.life = 0;
         frameLoop.run(6);
         Assert.Equal(-60, y("continue"));
-        program.command("offline");
-        program.command("click continue");
+        hostProgram.command("offline");
+        hostProgram.command("click continue");
         frameLoop.run(0.5f);
         Assert.Equal("おふらいん", text("worldScore"));
-        program.command("online");
-        program.command("click continue");
+        hostProgram.command("online");
+        hostProgram.command("click continue");
         frameLoop.run(4.1f);
         Assert.Equal((true, 500f), (boku.alive, boku.life));
         Assert.Equal(1, count("tokaiBuilding"));
@@ -279,7 +279,7 @@ public class jobTests : gameTest
         boku = main(0);
         boku.life = 0;
         frameLoop.run(10.1f);
-        program.command("click continue");
+        hostProgram.command("click continue");
         frameLoop.run(5);
         Assert.False(boku.alive);
     }
@@ -292,17 +292,17 @@ public class jobTests : gameTest
         endRun(boku);
         Assert.Equal(("みんな　で　7人　ほろぼした", 300f, 0f), (text("worldScore"), y("worldScore"), y("endGroup")));
         Assert.Equal(1, PlayerPrefs.GetInt("ONCE", 0));
-        program.command("click title");
+        hostProgram.command("click title");
         frameLoop.run(3.1f);
         Assert.Equal("みんな　で　7人　ほろぼした", text("worldScore"));
         Assert.Equal(-210, y("special"));
 
-        program.command("offline");
+        hostProgram.command("offline");
         boku = main(0);
         boku.human = 5;
         endRun(boku);
         Assert.Equal("おふらいん", text("worldScore"));
-        program.command("online");
+        hostProgram.command("online");
         openTitle();
         Assert.Equal("みんな　で　7人　ほろぼした", text("worldScore"));
     }
@@ -311,23 +311,23 @@ public class jobTests : gameTest
     public void resultScreenReplaysOrReturnsToTitle()
     {
         endRun(main(1));
-        program.command("click replay");
+        hostProgram.command("click replay");
         frameLoop.run(3.1f);
         Assert.Equal(0, PlayerPrefs.GetInt("REPLAY", -1));
 
         endRun(find<bokuScript>("boku"));
-        program.command("offline");
-        program.command("click specialReplay");
+        hostProgram.command("offline");
+        hostProgram.command("click specialReplay");
         frameLoop.run(3.1f);
         Assert.Equal("おふらいん", text("worldScore"));
-        program.command("online");
-        program.command("click specialReplay");
+        hostProgram.command("online");
+        hostProgram.command("click specialReplay");
         frameLoop.run(3.1f);
         Assert.Equal(1, PlayerPrefs.GetInt("REPLAY", -1));
         Assert.Equal(0, find<bokuScript>("boku").life - 500);
 
         endRun(find<bokuScript>("boku"));
-        program.command("click title");
+        hostProgram.command("click title");
         frameLoop.run(3.1f);
         Assert.NotNull(GameObject.Find("start"));
     }
@@ -341,10 +341,10 @@ public class jobTests : gameTest
         System.IO.TextWriter console = System.Console.Out;
         System.IO.StringWriter output = new System.IO.StringWriter();
         System.Console.SetOut(output);
-        program.command("click tweet");
+        hostProgram.command("click tweet");
         frameLoop.step();
-        program.command("offline");
-        program.command("click tweet");
+        hostProgram.command("offline");
+        hostProgram.command("click tweet");
         frameLoop.step();
         System.Console.SetOut(console);
         string screenshot = Path.Combine(data, "screenShot.png");
