@@ -116,7 +116,8 @@ public class jobTests : gameTest
         press(aim, 1.2f);
         Assert.Equal(180, boku.circle[0].transform.localEulerAngles.z, 2);
         frameLoop.run(0.1f);
-        Assert.Equal((1500, 0.3f), (boku.attack.maxParticles, boku.attack.gravityModifier), (a, b) => a.Item1 == b.Item1 && System.Math.Abs(a.Item2 - b.Item2) < 1e-4);
+        Assert.Equal(1500, boku.attack.maxParticles);
+        Assert.Equal(0.3f, boku.attack.gravityModifier, 4);
         facing(aim, boku.attack.transform);
         Assert.True(boku.attack.particleCount > 0);
 
