@@ -132,6 +132,19 @@ public class jobTests : gameTest
         Assert.Equal((300, 1.5f), (boku.attack.maxParticles, boku.attack.gravityModifier));
     }
 
+    /// <summary>
+    /// Spawns the enemy, and after delay seconds holds a full charge aimed at it; it must die.
+    /// </summary>
+    static GameObject shoot(string enemy, float delay, float after)
+    {
+        GameObject target = spawn(enemy);
+        frameLoop.run(delay);
+        press(target.transform.position, 1.2f);
+        frameLoop.run(after);
+        Assert.Equal("dead", target.tag);
+        return target;
+    }
+
     [Fact]
     public void blastKillsEnemiesAndShootsDownMissiles()
     {
@@ -146,19 +159,11 @@ public class jobTests : gameTest
         Assert.True(missile == null);
         Assert.Equal(500, boku.life);
 
-        GameObject fighter = spawn("fighter");
-        frameLoop.run(2);
-        press(fighter.transform.position, 1.2f);
-        frameLoop.run(4);
-        Assert.Equal("dead", fighter.tag);
+        GameObject fighter = shoot("fighter", 2, 4);
         Assert.True(fighter.transform.position.y < -2.2f);
         Assert.Equal(1, boku.human);
 
-        GameObject tank = spawn("tank");
-        frameLoop.run(3);
-        press(tank.transform.position, 1.2f);
-        frameLoop.run(3);
-        Assert.Equal("dead", tank.tag);
+        GameObject tank = shoot("tank", 3, 3);
         Assert.Equal(20, tank.transform.eulerAngles.z, 2);
         Assert.InRange(boku.human, 2, 3);
     }
