@@ -154,9 +154,9 @@ public class bokuScript : MonoBehaviour
         if (lifeOnce)
         {
             lifeOnce = false;
+            continueDelay = true;
             act.moveTo(continueGroup, 0, 0, 5);
             yield return new WaitForSeconds(5);
-            continueDelay = true;
             float startTime = Time.time;
             float duration = 5.0f;
             while (Time.time - startTime <= duration && continueDelay)
@@ -171,8 +171,8 @@ public class bokuScript : MonoBehaviour
                 // start a continue after end() ran.
                 continueBlock = true;
                 end();
-                act.moveTo(continueGroup, 0, -450, 5);
             }
+            act.moveTo(continueGroup, 0, -450, 5);
         }
         else
         {
@@ -426,10 +426,11 @@ public class bokuScript : MonoBehaviour
 
     public void continuedButton()
     {
-        if (Advertisement.IsReady())
+        if (Advertisement.IsReady("rewardedVideo"))
         {
-            // Once the offer has expired the press does nothing, even with an ad ready.
+            // Once the offer has expired or been taken the press does nothing, even with an ad ready.
             if (continueBlock) return;
+            continueBlock = true;
             continueDelay = false;
             act.moveTo(continueGroup, 0, -450, 0);
             ads(true);
@@ -462,11 +463,12 @@ public class bokuScript : MonoBehaviour
     }
     /// <summary>
     /// Shows a rewarded video; only a fully watched ad grants the reward, which is either a
-    /// continue or the special replay depending on continueCondition.
+    /// continue or the special replay depending on continueCondition. A continue ad that is
+    /// skipped or fails ends the run.
     /// </summary>
     void ads(bool continueCondition)
     {
-        if (Advertisement.IsReady())
+        if (Advertisement.IsReady("rewardedVideo"))
         {
             string placementId = "rewardedVideo";
             ShowOptions options = new ShowOptions();
@@ -483,6 +485,12 @@ public class bokuScript : MonoBehaviour
                         else
                         {
                             GameObject.FindWithTag("canvas").GetComponent<mainCanvasScript>().specialReplayButton();
+                        }
+                        break;
+                    default:
+                        if (continueCondition)
+                        {
+                            end();
                         }
                         break;
                 }

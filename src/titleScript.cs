@@ -133,7 +133,7 @@ public class titleScript : MonoBehaviour
     /// </summary>
     void ads()
     {
-        if (Advertisement.IsReady())
+        if (Advertisement.IsReady("rewardedVideo"))
         {
             string option = "rewardedVideo";
             ShowOptions showOptions = new ShowOptions();

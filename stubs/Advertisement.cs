@@ -1,5 +1,6 @@
 // Stand-in for the ad service's SDK (UnityEngine.Advertisements). No ad service can be had here: an
-// ad is ready while the internet is reachable, and showing it plays a blank ad to its end.
+// ad is ready while the internet is reachable, and showing it plays a blank ad to its end, unless a
+// test sets another result.
 using System;
 
 namespace UnityEngine.Advertisements
@@ -17,12 +18,17 @@ namespace UnityEngine.Advertisements
 
         public static void Initialize(string gameId) { }
 
-        public static bool IsReady() => Application.internetReachability != NetworkReachability.NotReachable;
+        /// <summary>
+        /// What the next shown ad reports; only a test sets it.
+        /// </summary>
+        public static ShowResult result = ShowResult.Finished;
+
+        public static bool IsReady(string placementId) => Application.internetReachability != NetworkReachability.NotReachable;
 
         public static void Show(string placementId, ShowOptions options)
         {
-            Console.WriteLine("[ad] " + placementId + " played to the end");
-            options.resultCallback?.Invoke(ShowResult.Finished);
+            Console.WriteLine("[ad] " + placementId + ": " + result);
+            options.resultCallback?.Invoke(result);
         }
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.Advertisements;
 using UnityEngine.SceneManagement;
 using Xunit;
 
@@ -20,6 +21,7 @@ public abstract class gameTest : IDisposable
         frameLoop.reset();
         UnityEngine.Random.InitState(1);
         Application.persistentDataPath = data;
+        Advertisement.result = ShowResult.Finished;
         hostProgram.start(false);
     }
 

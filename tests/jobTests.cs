@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.Advertisements;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -288,6 +289,25 @@ public class jobTests : gameTest
         hostProgram.command("click continue");
         frameLoop.run(5);
         Assert.False(boku.alive);
+
+        boku = main(0);
+        boku.life = 0;
+        frameLoop.run(4);
+        hostProgram.command("click continue");
+        frameLoop.run(0.5f);
+        hostProgram.command("click continue");
+        frameLoop.run(4);
+        Assert.Equal(1, count("tokaiBuilding"));
+        frameLoop.run(8);
+        Assert.Equal((true, -720f, -450f), (boku.alive, y("endGroup"), y("continueGroup")));
+
+        Advertisement.result = ShowResult.Skipped;
+        boku = main(0);
+        boku.life = 0;
+        frameLoop.run(6);
+        hostProgram.command("click continue");
+        frameLoop.run(6.1f);
+        Assert.Equal(0, y("endGroup"));
     }
 
     [Fact]
