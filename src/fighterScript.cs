@@ -36,7 +36,7 @@ public class fighterScript : enemyClass {
             {
                 return;
             }
-            transform.position = new Vector2(transform.position.x + -0.8f * Time.deltaTime, transform.position.y);
+            transform.position = new Vector2(transform.position.x - 0.8f * Time.deltaTime, transform.position.y);
         }
         if (transform.position.x < -10)
         {

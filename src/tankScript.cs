@@ -50,7 +50,7 @@ public class tankScript : enemyClass
                 return;
             }
 
-            transform.position = new Vector2(transform.position.x + -0.8f * Time.deltaTime, transform.position.y);
+            transform.position = new Vector2(transform.position.x - 0.8f * Time.deltaTime, transform.position.y);
         }
         // The off-screen cleanup must also remove the separate life meter object.
         Vector3 pos = transform.position;
