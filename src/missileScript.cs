@@ -41,7 +41,7 @@ public class missileScript : enemyClass
         // Atan2 takes (dx, dy) here, so the angle is measured from the +y axis; the -(angle + 90)
         // rotation below compensates for that.
         float rad = Mathf.Atan2(target.x - this.gameObject.transform.position.x, target.y - this.gameObject.transform.position.y);
-        float angle = rad * 180 / Mathf.PI;
+        float angle = rad * Mathf.Rad2Deg;
         transform.rotation = Quaternion.Euler(0, 0, -(angle + 90));
 
         moveTo(target.x, target.y, 0.8f);
