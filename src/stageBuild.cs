@@ -243,7 +243,7 @@ public class stageBuild : MonoBehaviour
 
     IEnumerator bombSetup(string stage)
     {
-        GameObject tank = Resources.Load<GameObject>("Prefabs/enemy/bomb");
+        GameObject bomb = Resources.Load<GameObject>("Prefabs/enemy/bomb");
 
         float span;
         if (stage == "kogai")
@@ -269,7 +269,7 @@ public class stageBuild : MonoBehaviour
 
             yield return new WaitForSeconds(span + span * Random.Range(0, 101) / 100f);
 
-            Instantiate(tank);
+            Instantiate(bomb);
         }
     }
 
