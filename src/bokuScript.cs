@@ -360,12 +360,12 @@ public class bokuScript : MonoBehaviour
             if (e != null)
             {
                 url[0] = "http://download.example/app";
-                wait2 = false;
+                wait = false;
             }
             else
             {
                 url[0] = obj["url"].ToString();
-                wait2 = false;
+                wait = false;
             }
         });
 
@@ -377,12 +377,12 @@ public class bokuScript : MonoBehaviour
             if (e != null)
             {
                 url[1] = "http://download.example/app";
-                wait = false;
+                wait2 = false;
             }
             else
             {
                 url[1] = obj2["url"].ToString();
-                wait = false;
+                wait2 = false;
             }
         });
         while (wait || wait2)
