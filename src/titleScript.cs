@@ -54,11 +54,11 @@ public class titleScript : MonoBehaviour
         }
         else
         {
-            NCMB.NCMBObject ObjClass = new NCMB.NCMBObject("Score");
-            ObjClass.ObjectId = "4xggpc7VKHOYbRE5";
+            NCMB.NCMBObject obj = new NCMB.NCMBObject("Score");
+            obj.ObjectId = "4xggpc7VKHOYbRE5";
             // The callback sets the text when the fetch completes; any error shows the offline
             // label.
-            ObjClass.FetchAsync((NCMB.NCMBException e) =>
+            obj.FetchAsync((NCMB.NCMBException e) =>
             {
                 if (e != null)
                 {
@@ -66,7 +66,7 @@ public class titleScript : MonoBehaviour
                 }
                 else
                 {
-                    worldScoreText.text = "みんな　で　" + ObjClass["score"] + "人　ほろぼした";
+                    worldScoreText.text = "みんな　で　" + obj["score"] + "人　ほろぼした";
                 }
             });
         }
