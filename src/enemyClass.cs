@@ -31,13 +31,13 @@ public class enemyClass : MonoBehaviour
     }
     protected void lifeMeterSetup()
     {
-        RectTransform lifeMeter_ = Instantiate(lifeMeterPrefab).GetComponent<RectTransform>();
-        lifeMeter_.SetParent(GameObject.FindWithTag("canvas").GetComponent<RectTransform>());
+        RectTransform lifeMeterRect = Instantiate(lifeMeterPrefab).GetComponent<RectTransform>();
+        lifeMeterRect.SetParent(GameObject.FindWithTag("canvas").GetComponent<RectTransform>());
         // Last sibling so the meter draws over the other canvas elements.
-        lifeMeter_.transform.SetAsLastSibling();
-        lifeMeter_.transform.position = new Vector3(transform.position.x, transform.position.y + 0.5f, 0);
-        lifeMeter_.localScale = new Vector3(1, 1, 1);
-        lifeMeter = lifeMeter_.GetComponent<Slider>();
+        lifeMeterRect.transform.SetAsLastSibling();
+        lifeMeterRect.transform.position = new Vector3(transform.position.x, transform.position.y + 0.5f, 0);
+        lifeMeterRect.localScale = new Vector3(1, 1, 1);
+        lifeMeter = lifeMeterRect.GetComponent<Slider>();
     }
     protected void lifeMeterDisplay()
     {
