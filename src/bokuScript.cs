@@ -86,7 +86,7 @@ public class bokuScript : MonoBehaviour
         {
             // Mouse and first-touch input are checked together so the same code serves editor and
             // device.
-            if (Input.GetMouseButtonDown(0) || isTouch() == TouchPhase.Began)
+            if (Input.GetMouseButtonDown(0) || touchPhase() == TouchPhase.Began)
             {
                 if (touch)
                 {
@@ -94,12 +94,12 @@ public class bokuScript : MonoBehaviour
                     StartCoroutine(attackSetup());
                 }
             }
-            if (Input.GetMouseButton(0) || isTouch() == TouchPhase.Moved)
+            if (Input.GetMouseButton(0) || touchPhase() == TouchPhase.Moved)
             {
                 Vector2 mousePos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
                 attackPoint.transform.position = new Vector3(mousePos.x, mousePos.y, 0);
             }
-            if (Input.GetMouseButtonUp(0) || isTouch() == TouchPhase.Ended)
+            if (Input.GetMouseButtonUp(0) || touchPhase() == TouchPhase.Ended)
             {
                 if (attackCharge)
                 {
@@ -132,7 +132,7 @@ public class bokuScript : MonoBehaviour
     /// Reports the first touch's phase, or Canceled when nothing touches, which matches none of the
     /// phases tested in Update.
     /// </summary>
-    TouchPhase isTouch()
+    TouchPhase touchPhase()
     {
         if (Input.touchCount > 0)
         {
