@@ -57,12 +57,12 @@ public class mainCanvasScript : MonoBehaviour
     IEnumerator transit(string scene)
     {
 
-        RectTransform obj2 = newImage();
-        obj2.SetParent(this.GetComponent<RectTransform>());
-        obj2.transform.SetAsLastSibling();
-        obj2.GetComponent<CanvasGroup>().alpha = 0;
+        RectTransform fadeImage = newImage();
+        fadeImage.SetParent(this.GetComponent<RectTransform>());
+        fadeImage.transform.SetAsLastSibling();
+        fadeImage.GetComponent<CanvasGroup>().alpha = 0;
         // Overlay starts fully opaque and fades to 0 over 3 seconds, then destroys itself.
-        act.fade(obj2.gameObject, 0, 1, 3, false);
+        act.fade(fadeImage.gameObject, 0, 1, 3, false);
         yield return new WaitForSeconds(3);
         SceneManager.LoadScene(scene);
 

@@ -97,11 +97,11 @@ public class titleScript : MonoBehaviour
     IEnumerator start(bool special)
     {
 
-        RectTransform obj2 = newImage();
-        obj2.SetParent(this.GetComponent<RectTransform>());
-        obj2.transform.SetAsLastSibling();
-        obj2.GetComponent<CanvasGroup>().alpha = 0;
-        act.fade(obj2.gameObject, 0, 1, 3, false);
+        RectTransform fadeImage = newImage();
+        fadeImage.SetParent(this.GetComponent<RectTransform>());
+        fadeImage.transform.SetAsLastSibling();
+        fadeImage.GetComponent<CanvasGroup>().alpha = 0;
+        act.fade(fadeImage.gameObject, 0, 1, 3, false);
         yield return new WaitForSeconds(3);
         if(special)
         {
