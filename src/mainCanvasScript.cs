@@ -61,7 +61,7 @@ public class mainCanvasScript : MonoBehaviour
         fadeImage.SetParent(this.GetComponent<RectTransform>());
         fadeImage.transform.SetAsLastSibling();
         fadeImage.GetComponent<CanvasGroup>().alpha = 0;
-        // Overlay starts fully opaque and fades to 0 over 3 seconds, then destroys itself.
+        // Overlay starts clear and fades to fully opaque over 3 seconds.
         act.fade(fadeImage.gameObject, 0, 1, 3, false);
         yield return new WaitForSeconds(3);
         SceneManager.LoadScene(scene);
