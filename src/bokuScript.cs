@@ -390,9 +390,8 @@ public class bokuScript : MonoBehaviour
             yield return 0;
         }
         string text = human + "人　ほろぼした　#ひとほろぼし\n【あいほん】" + url[0] + "\n【あんどろ】" + url[1] + "\n" + worldScoreText.text;
-        string url2 = string.Empty;
         string imagePath = Application.persistentDataPath + "/screenShot.png";
-        SocialConnector.Share(text, url2, imagePath);
+        SocialConnector.Share(text, string.Empty, imagePath);
         File.Delete(imagePath);
     }
 
@@ -470,7 +469,6 @@ public class bokuScript : MonoBehaviour
     {
         if (Advertisement.IsReady("rewardedVideo"))
         {
-            string placementId = "rewardedVideo";
             ShowOptions options = new ShowOptions();
             options.resultCallback = result =>
             {
@@ -495,7 +493,7 @@ public class bokuScript : MonoBehaviour
                         break;
                 }
             };
-            Advertisement.Show(placementId, options);
+            Advertisement.Show("rewardedVideo", options);
         }
         else
         {

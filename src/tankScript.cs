@@ -53,8 +53,7 @@ public class tankScript : enemyClass
             transform.position = new Vector2(transform.position.x - 0.8f * Time.deltaTime, transform.position.y);
         }
         // The off-screen cleanup must also remove the separate life meter object.
-        Vector3 pos = transform.position;
-        if (pos.x < -10f)
+        if (transform.position.x < -10f)
         {
             Destroy(lifeMeter.gameObject);
             Destroy(this.gameObject);

@@ -134,7 +134,6 @@ public class titleScript : MonoBehaviour
     {
         if (Advertisement.IsReady("rewardedVideo"))
         {
-            string option = "rewardedVideo";
             ShowOptions showOptions = new ShowOptions();
             showOptions.resultCallback = result =>
             {
@@ -149,7 +148,7 @@ public class titleScript : MonoBehaviour
                         break;
                 }
             };
-            Advertisement.Show(option, showOptions);
+            Advertisement.Show("rewardedVideo", showOptions);
         }
         else
         {
