@@ -350,7 +350,7 @@ public class jobTests : gameTest
         hostProgram.command("click specialReplay");
         frameLoop.run(3.1f);
         Assert.Equal(1, PlayerPrefs.GetInt("REPLAY", -1));
-        Assert.Equal(0, find<bokuScript>("boku").life - 500);
+        Assert.Equal(500, find<bokuScript>("boku").life);
 
         endRun(find<bokuScript>("boku"));
         hostProgram.command("click title");
@@ -364,8 +364,8 @@ public class jobTests : gameTest
         bokuScript boku = main(0);
         boku.human = 3;
         endRun(boku);
-        System.IO.TextWriter console = System.Console.Out;
-        System.IO.StringWriter output = new System.IO.StringWriter();
+        TextWriter console = System.Console.Out;
+        StringWriter output = new StringWriter();
         System.Console.SetOut(output);
         hostProgram.command("click tweet");
         frameLoop.step();
