@@ -313,7 +313,7 @@ public class bokuScript : MonoBehaviour
         act.fade(lifeMeter.gameObject, 0, 0, 1, false);
         while (auto)
         {
-            attackPoint.transform.position = new Vector3(0, 0, 0);
+            attackPoint.transform.position = Vector3.zero;
             while (!touch)
             {
                 yield return 0;

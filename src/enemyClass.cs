@@ -36,7 +36,7 @@ public class enemyClass : MonoBehaviour
         // Last sibling so the meter draws over the other canvas elements.
         lifeMeterRect.transform.SetAsLastSibling();
         lifeMeterRect.transform.position = new Vector3(transform.position.x, transform.position.y + 0.5f, 0);
-        lifeMeterRect.localScale = new Vector3(1, 1, 1);
+        lifeMeterRect.localScale = Vector3.one;
         lifeMeter = lifeMeterRect.GetComponent<Slider>();
     }
     protected void lifeMeterDisplay()
